@@ -73,7 +73,7 @@ namespace IceCreamDragon.screens
 
             player = new Player(content);
             map.player = player;
-            map.Bravivik = new ActorSchool(content);
+            map.Purnell = new ActorSchool(content);
             map.PowerupSpawn = new PowerupSpawner(content);
 
             map.loadTextureMap(content, levelname);

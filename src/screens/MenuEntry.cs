@@ -4,7 +4,7 @@ using IceCreamDragon.screens.management;
 
 namespace IceCreamDragon.screens
 {
-    using IceCreamDragon.support;
+    using global::IceCreamDragon.support;
     using Microsoft.Xna.Framework;
 
     /// <summary>
