@@ -269,7 +269,7 @@ namespace IceCreamDragon.screens
             PlayerIndex playerIndex;
             // A null player index accepts Escape from any player. The music is paused rather than
             // stopped so it can resume where it left off.
-            if (input.IsKeyDown(Keys.Escape, null, out playerIndex))
+            if (input.IsNewKeyPress(Keys.Escape, null, out playerIndex))
             {
                 paused = true;
                 gameplayMusic.Pause();
