@@ -227,7 +227,7 @@ namespace IceCreamDragon.Tests
             Assert.Equal(0, game.gameplayMusic.Pitch);
 
             f.Update(FRAME, 5100);
-            Assert.Equal(1, scoops.Count);
+            Assert.Single(scoops);
             Assert.Equal(0.5f, game.gameplayMusic.Pitch);
             Assert.False(game.paused);
 
