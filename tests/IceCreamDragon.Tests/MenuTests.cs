@@ -128,6 +128,16 @@ namespace IceCreamDragon.Tests
             f.Update(1 / 60.0);
             Assert.True(player.Hoard < hoard);
 
+            // Escape held on from the press that resumed the game does not pause it again.
+            f.Press(Keys.Escape);
+            f.Settle();
+            f.Press(Keys.Escape);
+            InputState held = GameFixture.Holding(Keys.Escape);
+            held.LastKeyboardState = held.CurrentKeyboardState;
+            game.HandleInput(held);
+            Assert.False(game.paused);
+            f.Settle();
+
             f.Press(Keys.Escape);
             f.Settle();
             f.Choose(1);
