@@ -8,15 +8,14 @@ using IceCreamDragon.support;
 namespace IceCreamDragon.Actors
 {
     /// <summary>
-    /// Someone walking with an ice cream cone. Type 1 walks straight on; type 2 walks the nav
-    /// graph from node to node, choosing a random neighbour at each node it reaches.
+    /// Someone walking with an ice cream cone. Type 1 walks straight on; type 2, starting on node
+    /// beg, walks the nav graph to dest, then on to a random neighbour of each node it reaches.
     /// </summary>
     class Person : Actor
     {
         private const int ICE_CREAM_PER_SCOOP = 10;
 
         private int type;
-        private int beg;            //the node last reached
         private int dest;           //the node walked to
         private float walkSpeed;
 
@@ -30,7 +29,6 @@ namespace IceCreamDragon.Actors
             this.type = type;
             Speed = speed;
             walkSpeed = speed.Length();
-            this.beg = beg;
             this.dest = dest;
             resolve = res;
             maxResolve = res;
@@ -58,8 +56,7 @@ namespace IceCreamDragon.Actors
                 Vector2 target = navGraph[dest].Location;
                 if (Vector2.Distance(Pos, target) <= walkSpeed)
                 {
-                    beg = dest;
-                    List<int> next = navGraph[beg].AdjacentNodes;
+                    List<int> next = navGraph[dest].AdjacentNodes;
                     dest = next[rand.Next(next.Count)];
                     target = navGraph[dest].Location;
                 }

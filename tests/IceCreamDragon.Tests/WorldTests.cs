@@ -250,6 +250,28 @@ namespace IceCreamDragon.Tests
         }
 
         [Fact]
+        public void WalkersFollowTheNavGraphFromNodeToNode()
+        {
+            startQuiet();
+            List<Node> nodes = GameFixture.Get<List<Node>>(map, "navGraph");
+            Actor walker = map.Purnell.trainActor("randomwalk", nodes[0].Location, map.CavePos, 0, 1);
+            Random rand = new Random(2);
+            GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(FRAME));
+            for (int i = 0; Vector2.Distance(walker.Position, nodes[1].Location) > 4; i++)
+            {
+                Assert.True(i < 1000);
+                walker.Update(frame, nodes, rand);
+                Assert.Equal(nodes[0].Location.Y, walker.Position.Y);
+            }
+
+            for (int i = 0; i < 30; i++)
+                walker.Update(frame, nodes, rand);
+            Vector2 away = Vector2.Normalize(walker.Position - nodes[1].Location);
+            Assert.Contains(nodes[1].AdjacentNodes,
+                n => Vector2.Dot(away, Vector2.Normalize(nodes[n].Location - nodes[1].Location)) > 0.99f);
+        }
+
+        [Fact]
         public void LevelRowThatMissesTheWidthIsRefused()
         {
             string level = Path.GetTempFileName();
