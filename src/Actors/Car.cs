@@ -39,10 +39,10 @@ namespace IceCreamDragon.Actors
             switch (d)
             {
                 case direction.UP:
-                    Speed = new Vector2(0, 3);
+                    Speed = new Vector2(0, -3);
                     break;
                 case direction.DOWN:
-                    Speed = new Vector2(0, -3);
+                    Speed = new Vector2(0, 3);
                     break;
                 case direction.LEFT:
                     Speed = new Vector2(-3, 0);

@@ -69,6 +69,7 @@ namespace IceCreamDragon.Actors
         private Sprite currentSprite;                       //the sprite that should be currently drawn
         private int powerStage;                             //the player's level, which changes at certain thresholds of score
         private List<Timer> timers;                         //the list of timers for the player's powerups
+        private Dictionary<type, Timer> powerupTimers;      //the running timer of each powerup type
 
         private List<int> scoops;                           //holds the colors of the scoops sitting on the player
         /// <summary>
@@ -179,6 +180,7 @@ namespace IceCreamDragon.Actors
             realScore = 0;
             currentSprite = sprites["front"];
             timers = new List<Timer>();
+            powerupTimers = new Dictionary<type, Timer>();
             scoops = new List<int>();
 
             drawState = spriteState.MOVE_LEFT;
@@ -426,7 +428,7 @@ namespace IceCreamDragon.Actors
             // Holding Space blocks all movement. Opposite keys both apply and cancel out, and
             // drawState ends on the last branch taken, so right overrides left, left overrides up,
             // and up overrides down.
-            if (input.IsKeyDown(Keys.Down, null, out playerIndex) && input.IsKeyUp(Keys.Space, null, out playerIndex) && inFlyZone(new Vector2(position.X, position.Y + speed), noFlyZones))
+            if (input.IsKeyDown(Keys.Down, null, out playerIndex) && input.IsKeyUp(Keys.Space, null, out playerIndex) && inFlyZone(new Vector2(position.X, position.Y + Speed), noFlyZones))
             {
                 // With a perpendicular key also held, each axis moves Speed*sin(45°), so a
                 // diagonal step still covers Speed: 6 becomes about 4.24 per axis.
@@ -435,21 +437,21 @@ namespace IceCreamDragon.Actors
                 else position.Y += Speed;
                 drawState = spriteState.MOVE_DOWN;
             }
-            if (input.IsKeyDown(Keys.Up, null, out playerIndex) && input.IsKeyUp(Keys.Space, null, out playerIndex) && inFlyZone(new Vector2(position.X, position.Y - speed), noFlyZones))
+            if (input.IsKeyDown(Keys.Up, null, out playerIndex) && input.IsKeyUp(Keys.Space, null, out playerIndex) && inFlyZone(new Vector2(position.X, position.Y - Speed), noFlyZones))
             {
                 if (input.IsKeyDown(Keys.Left, null, out playerIndex) || input.IsKeyDown(Keys.Right, null, out playerIndex))
                     position.Y -= Speed * (float)Math.Sin(Math.PI / 4.0f);
                 else position.Y -= Speed;
                 drawState = spriteState.MOVE_UP;
             }
-            if (input.IsKeyDown(Keys.Left, null, out playerIndex) && input.IsKeyUp(Keys.Space, null, out playerIndex) && inFlyZone(new Vector2(position.X - speed, position.Y), noFlyZones))
+            if (input.IsKeyDown(Keys.Left, null, out playerIndex) && input.IsKeyUp(Keys.Space, null, out playerIndex) && inFlyZone(new Vector2(position.X - Speed, position.Y), noFlyZones))
             {
                 if (input.IsKeyDown(Keys.Up, null, out playerIndex) || input.IsKeyDown(Keys.Down, null, out playerIndex))
                     position.X -= Speed * (float)Math.Sin(Math.PI / 4.0f);
                 else position.X -= Speed;
                 drawState = spriteState.MOVE_LEFT;
             }
-            if (input.IsKeyDown(Keys.Right, null, out playerIndex) && input.IsKeyUp(Keys.Space, null, out playerIndex) && inFlyZone(new Vector2(position.X + speed, position.Y), noFlyZones))
+            if (input.IsKeyDown(Keys.Right, null, out playerIndex) && input.IsKeyUp(Keys.Space, null, out playerIndex) && inFlyZone(new Vector2(position.X + Speed, position.Y), noFlyZones))
             {
                 if (input.IsKeyDown(Keys.Up, null, out playerIndex) || input.IsKeyDown(Keys.Down, null, out playerIndex))
                     position.X += Speed * (float)Math.Sin(Math.PI / 4.0f);
@@ -617,6 +619,11 @@ namespace IceCreamDragon.Actors
                 default:
                     return;
             }
+            // A second powerup of the same type stops the first one's timer, so it cannot end the
+            // new bonus early.
+            Timer running;
+            if (powerupTimers.TryGetValue(p.powerupType, out running)) running.Stop();
+            powerupTimers[p.powerupType] = timer;
             timer.Start();
             timers.Add(timer);
         }

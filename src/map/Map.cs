@@ -335,7 +335,7 @@ namespace IceCreamDragon.map
 
         private bool notInMap(Actor a)
         {
-            return  (a.Position.X <= 0 - a.Width || a.Position.X >= mapWidth) && (a.Position.Y <= 0 - a.Height || a.Position.Y <= mapHeight);
+            return  (a.Position.X <= 0 - a.Width || a.Position.X >= mapWidth) || (a.Position.Y <= 0 - a.Height || a.Position.Y >= mapHeight);
         }
 
         private void checkPlayerActorCollisions(GameTime t, Player player)

@@ -80,9 +80,9 @@ namespace IceCreamDragon.support
         //(INTENDED FOR USE ONLY BY UPDATE)
         protected virtual void execute()
         {
-            // Only the constructor that takes an Action sets action; timers built otherwise have
-            // nothing to invoke here.
-            action();
+            // Only the constructor that takes an Action sets action; timers built otherwise do
+            // nothing here.
+            if (action != null) action();
         }
 
         //returns whether the timer is stopped

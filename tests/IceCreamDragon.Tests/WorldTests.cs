@@ -79,6 +79,11 @@ namespace IceCreamDragon.Tests
             player.Position = new Vector2(650, 755);
             game.HandleInput(GameFixture.Holding(Keys.Up));
             Assert.Equal(new Vector2(650, 755), player.Position);
+            // With a speed powerup the longer step is the one checked: 9 up from 758 reaches 749.
+            player.addPowerup(map.PowerupSpawn.spawnPowerup("speed", Vector2.Zero));
+            player.Position = new Vector2(650, 758);
+            game.HandleInput(GameFixture.Holding(Keys.Up));
+            Assert.Equal(new Vector2(650, 758), player.Position);
 
             player.Position = new Vector2(3, 1000);
             game.HandleInput(GameFixture.Holding(Keys.Left));
@@ -149,6 +154,9 @@ namespace IceCreamDragon.Tests
             f.Update(FRAME, 20);
             Assert.NotEqual(at, car.Position);
             Assert.Equal(20, player.Carrying);
+            Car up = new Car(at, GameFixture.Get<Dictionary<string, Sprite>>(car, "sprites"), 30, direction.UP, 0, new Random(1));
+            up.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(FRAME)), null, null);
+            Assert.Equal(at - new Vector2(0, 3), up.Position);
             map.Actors.Clear();
 
             Actor wizard = map.Purnell.trainActor("fireball", player.Position - new Vector2(150, 0), map.CavePos);
@@ -208,6 +216,13 @@ namespace IceCreamDragon.Tests
             Assert.Equal(powerup.amount, bonuses()[(int)powerup.powerupType]);
             f.Update(1.0, 2);
             Assert.Equal(new[] { 1f, 1f, 1f }, bonuses());
+
+            // A second one of the same kind lasts its own twenty seconds.
+            player.addPowerup(powerup);
+            f.Update(1.0, 10);
+            player.addPowerup(powerup);
+            f.Update(1.0, 15);
+            Assert.Equal(powerup.amount, bonuses()[(int)powerup.powerupType]);
         }
 
         private float[] bonuses()
@@ -321,6 +336,12 @@ namespace IceCreamDragon.Tests
                 once.update(half);
             Assert.Equal(3, fired);
             Assert.True(once.Stopped());
+
+            Timer idle = new Timer(TimeSpan.FromSeconds(1));
+            idle.Start();
+            idle.update(half);
+            idle.update(half);
+            Assert.True(idle.Stopped());
         }
 
         [Fact]
