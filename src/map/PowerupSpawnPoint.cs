@@ -120,9 +120,8 @@ namespace IceCreamDragon.map
                          break;
             }
 
-            // Same range as the constructor, 5000 being SPAWN_SPREAD; the new interval takes
-            // effect on the next Start.
-            int st = MIN_SPAWN_TIME + (int)(rand.NextDouble() * 5000.0);
+            // Same range as the constructor; the new interval takes effect on the next Start.
+            int st = MIN_SPAWN_TIME + (int)(rand.NextDouble() * SPAWN_SPREAD);
             spawnTimer.interval = new TimeSpan(0, 0, 0, 0, st);
             // Set after every spawn; nothing in this class clears it.
             HasPowerup = true;
