@@ -247,9 +247,9 @@ namespace IceCreamDragon.map
         public void Update(GameTime t, Player player, Camera camera)
         {
             visibleArea = camera.visibleArea();
-            // Grows the area by AREA_OFFSET on every side, so the added 100 must stay twice
-            // AREA_OFFSET; a view of (0, 0, 1280, 720) becomes (-50, -50, 1380, 820).
-            visibleArea = new Rectangle(visibleArea.X - AREA_OFFSET, visibleArea.Y - AREA_OFFSET, visibleArea.Width + 100, visibleArea.Height + 100);
+            // Grows the area by AREA_OFFSET on every side; a view of (0, 0, 1280, 720) becomes
+            // (-50, -50, 1380, 820).
+            visibleArea = new Rectangle(visibleArea.X - AREA_OFFSET, visibleArea.Y - AREA_OFFSET, visibleArea.Width + 2 * AREA_OFFSET, visibleArea.Height + 2 * AREA_OFFSET);
 
             actors.RemoveAll(notInMap);
 
