@@ -544,12 +544,10 @@ namespace IceCreamDragon.Actors
             SoundEffectInstance get = sfx["hit"].CreateInstance();
             get.IsLooped = false;
             get.Play();
-            int p = carrying;
             // One scoop is removed for each whole 10 units, taken from the front of the list, that
             // is the first scoops stacked. Remainders remove no scoop.
             for (int i = amount / ICE_CREAM_PER_SCOOP; i > 0; i--)
             {
-                p -= ICE_CREAM_PER_SCOOP;
                 if(scoops.Count > 0) scoops.RemoveAt(0);
             }
             carrying = (int)MathHelper.Clamp(carrying - amount, 0, carryCapacity);
