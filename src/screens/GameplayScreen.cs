@@ -251,7 +251,7 @@ namespace IceCreamDragon.screens
             scorePos.Y += font.LineSpacing;
             sb.DrawString(font, string.Format("Multiplier: x{0:d}", player.Multiplier), scorePos, Color.Black, 0, Vector2.Zero, 0.8f, SpriteEffects.None, 0);
             scorePos.Y += font.LineSpacing;
-            sb.DrawString(font, "" + powerupsActive, scorePos, Color.Green, 0, Vector2.Zero, 0.8f, SpriteEffects.None, 0);
+            sb.DrawString(font, powerupsActive, scorePos, Color.Green, 0, Vector2.Zero, 0.8f, SpriteEffects.None, 0);
             font.Spacing = prevSpacing;
             font.LineSpacing = prevLineSpacing;
 
