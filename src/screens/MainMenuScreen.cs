@@ -22,7 +22,7 @@ namespace IceCreamDragon.screens
             MenuEntry opMenuEntry = new MenuEntry("Options", selectSprite, Color.Black);
             MenuEntry instMenuEntry = new MenuEntry("How To Play", selectSprite, Color.Black);
             playGameMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(PlayGameMenuEntrySelected);
-            playFireballMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(PlayFireballMenyEntrySelected);
+            playFireballMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(PlayFireballMenuEntrySelected);
             opMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(OptMenuEntrySelected);
             // The exit entry reuses the cancel path, which this class overrides to quit.
             exitMenuEntry.Selected += new EventHandler<PlayerIndexEventArgs>(OnCancel);
@@ -45,7 +45,7 @@ namespace IceCreamDragon.screens
                                new GameplayScreen(ScreenManager.camera, "Content/levels/level1.level", "standard"));
         }
 
-        void PlayFireballMenyEntrySelected(object sender, PlayerIndexEventArgs e)
+        void PlayFireballMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             LoadingScreen.Load(ScreenManager, true, e.PlayerIndex,
                                new GameplayScreen(ScreenManager.camera, "Content/levels/level1.level", "fireball"));
